@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class DroidAI : MonoBehaviour {
+
+	public bool aggro;
+	public bool recharging;
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class GoPlanet : MonoBehaviour {
+
+	public int level;
+
+	/// <summary>
+	/// A click loads this planet's level, only while this component is enabled.
+	/// </summary>
+	void OnMouseDown () {
+		if (enabled) {
+			Application.LoadLevel(level);
+		}
+	}
+}
