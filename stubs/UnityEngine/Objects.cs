@@ -147,9 +147,10 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		public static readonly List<string> played = new List<string>();
 		public bool loop;
-		public float volume = 1;
 		bool on;
-		float end;
+		float end, level = 1;
+
+		public float volume { get { return level; } set { level = Mathf.Clamp(value, 0, 1); } }
 
 		public bool isPlaying { get { return on && (loop || Time.time < end); } }
 
