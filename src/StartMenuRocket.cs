@@ -219,6 +219,7 @@ public class StartMenuRocket : MonoBehaviour {
 				times[2].enabled = true;
 				times[3].enabled = true;
 				
+				planets[0].guiTexture.texture = lockedPlanets[0];
 				planets[1].guiTexture.texture = lockedPlanets[1];
 				planets[2].guiTexture.texture = lockedPlanets[2];
 				planets[3].guiTexture.texture = lockedPlanets[3];

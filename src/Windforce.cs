@@ -15,6 +15,7 @@ public class Windforce : MonoBehaviour {
 		if (other.CompareTag("Player")) {
 			
 			inside = true;
+			StopCoroutine ("fadeOut");
 
 			if (!audio.isPlaying) {
 				audio.loop = true;

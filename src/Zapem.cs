@@ -19,7 +19,8 @@ public class Zapem : MonoBehaviour {
 
 			if (transform.parent.gameObject.GetComponent<DroidAI>().aggro) {
 				transform.renderer.enabled = true;
-			} else {
+				CancelInvoke ("electrooff");
+			} else if (!IsInvoking ("electrooff")) {
 				Invoke ("electrooff", 0.3f);
 			}
 	

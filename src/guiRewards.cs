@@ -22,9 +22,9 @@ public class guiRewards : MonoBehaviour {
 		transform.FindChild("rewardOrbs").GetComponent<GUITexture>().texture = goldOrb_no;
 		transform.FindChild("rewardCollectible").GetComponent<GUITexture>().texture = collectible_no;
 		
-		// A missing key reads as 0, so an unplayed level passes any positive timeReq. Fuel must be
-		// strictly greater than orbReq.
-		if( PlayerPrefs.GetInt("time" + level) < timeReq ) transform.FindChild("rewardTime").GetComponent<GUITexture>().texture = goldClock_yes;
+		// A missing time key reads as int.MaxValue, so an unplayed level never passes timeReq. Fuel
+		// must be strictly greater than orbReq.
+		if( PlayerPrefs.GetInt("time" + level, int.MaxValue) < timeReq ) transform.FindChild("rewardTime").GetComponent<GUITexture>().texture = goldClock_yes;
 		if( PlayerPrefs.GetInt("fuel" + level) > orbReq) transform.FindChild("rewardOrbs").GetComponent<GUITexture>().texture = goldOrb_yes;
 		if( PlayerPrefs.GetInt("QuestItem" + level) == 1 ) transform.FindChild("rewardCollectible").GetComponent<GUITexture>().texture = collectible_yes;
 		

@@ -79,7 +79,7 @@ public class MenuTests {
 		FliesThenLoads(-3.47f, -0.8f, 3);
 
 		Menu(("unlocked", 4), ("stars3", 1), ("time1", 61), ("time2", 600), ("time3", 3599));
-		Assert.Equal("planet0 locked1 locked2 locked3", Planets());
+		Assert.Equal("locked0 locked1 locked2 locked3", Planets());
 		Assert.Equal("gone gone gone gone", GoPlanets());
 		Assert.Equal("rating1", menu.stars[3].texture.name);
 		Assert.Equal(new[] { "01:01", "10:00", "59:59" }, menu.times.Skip(1).Select(t => t.text));
@@ -120,6 +120,6 @@ public class MenuTests {
 		Menu(("unlocked", 999), ("time1", 119), ("fuel1", 11), ("QuestItem1", 1), ("time2", 120), ("fuel2", 10), ("QuestItem2", 2));
 		Assert.Equal("clock_yes orb_yes collectible_yes", Icons(1));
 		Assert.Equal("clock_no orb_no collectible_no", Icons(2));
-		Assert.Equal("clock_yes orb_no collectible_no", Icons(3));
+		Assert.Equal("clock_no orb_no collectible_no", Icons(3));
 	}
 }

@@ -13,7 +13,7 @@ namespace UnityEngine {
 		public static readonly List<GameObject> scene = new List<GameObject>();
 		public static readonly Dictionary<GameObject, Collider2D> contacts = new Dictionary<GameObject, Collider2D>();
 		internal static readonly List<(MonoBehaviour b, string method, float at)> invokes = new List<(MonoBehaviour, string, float)>();
-		internal static readonly List<IEnumerator> routines = new List<IEnumerator>();
+		internal static readonly List<(MonoBehaviour b, string method, IEnumerator r)> routines = new List<(MonoBehaviour, string, IEnumerator)>();
 		internal static int next = -1;
 
 		public static void Load (int level) {
@@ -35,8 +35,8 @@ namespace UnityEngine {
 				invokes.Remove(i);
 				i.b.Call(i.method);
 			}
-			foreach (IEnumerator r in routines.ToList()) {
-				if (!r.MoveNext()) {
+			foreach (var r in routines.ToList()) {
+				if (!r.r.MoveNext()) {
 					routines.Remove(r);
 				}
 			}

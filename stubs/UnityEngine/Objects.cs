@@ -81,14 +81,30 @@ namespace UnityEngine {
 			Engine.invokes.Add((this, methodName, Time.time + time));
 		}
 
+		public void CancelInvoke (string methodName) {
+			Engine.invokes.RemoveAll(i => i.b == this && i.method == methodName);
+		}
+
+		public bool IsInvoking (string methodName) {
+			return Engine.invokes.Exists(i => i.b == this && i.method == methodName);
+		}
+
 		public void StartCoroutine (IEnumerator routine) {
-			if (routine.MoveNext()) {
-				Engine.routines.Add(routine);
-			}
+			Run(routine, null);
 		}
 
 		public void StartCoroutine (string methodName) {
-			StartCoroutine((IEnumerator)Call(methodName));
+			Run((IEnumerator)Call(methodName), methodName);
+		}
+
+		public void StopCoroutine (string methodName) {
+			Engine.routines.RemoveAll(r => r.b == this && r.method == methodName);
+		}
+
+		void Run (IEnumerator routine, string methodName) {
+			if (routine.MoveNext()) {
+				Engine.routines.Add((this, methodName, routine));
+			}
 		}
 
 		internal object Call (string methodName, object value = null) {
