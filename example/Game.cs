@@ -20,7 +20,7 @@ public static class Game {
 	public static TrollHide troll;
 	public static Starset star;
 	public static readonly Dictionary<string, GameObject> triggers = new Dictionary<string, GameObject>();
-	static readonly string[] rewardIcons = { "rewardTime", "rewardOrbs", "rewardCollectible" };
+	public static readonly string[] rewardIcons = { "rewardTime", "rewardOrbs", "rewardCollectible" };
 
 	public static void Main () {
 		Load(0);

@@ -33,7 +33,7 @@ public class MenuTests {
 	}
 
 	static string Icons (int i) {
-		return string.Join(" ", new[] { "rewardTime", "rewardOrbs", "rewardCollectible" }.Select(c => menu.rewards[i].transform.FindChild(c).guiTexture.texture.name));
+		return string.Join(" ", Game.rewardIcons.Select(c => menu.rewards[i].transform.FindChild(c).guiTexture.texture.name));
 	}
 
 	static void FliesThenLoads (float fromX, float toX, int level) {
