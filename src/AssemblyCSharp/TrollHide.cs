@@ -13,8 +13,8 @@ namespace AssemblyCSharp
 		private Vector3 currentdir;
 		private float valuehide;
 
-		private float fireRate = 10f;
-		private float nextFire = 0f;
+		private float soundDelay = 10f;
+		private float nextSound = 0f;
 
 		void Start ()
 		{
@@ -51,11 +51,11 @@ namespace AssemblyCSharp
 			switch (other.transform.tag) {
 			case "Player":
 
-				// fireRate limits the sound to once per 10 seconds, however often the player
+				// soundDelay limits the sound to once per 10 seconds, however often the player
 				// enters.
-				if (Time.time > nextFire) 
+				if (Time.time > nextSound) 
 		{
-			nextFire = Time.time + fireRate;
+			nextSound = Time.time + soundDelay;
 			if (!audio.isPlaying) {
 					audio.Play ();
 			}
