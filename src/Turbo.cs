@@ -10,7 +10,7 @@ public class Turbo : MonoBehaviour {
 	public bool activeturbo = false;
 	
 	public bool activeboost = false;
-	private int turbolevel = 0;
+	private int boostframes = 0;
 	
 	public float maxDistanceFromPlanetCenter = 72f;
 	public float timeToBoost = 0.6f;
@@ -24,7 +24,7 @@ public class Turbo : MonoBehaviour {
 	/// </summary>
 	public GameObject[] starboost = new GameObject[3];  //shown as power reaches 300, 600, 900
 	
-	private Color coltwo = Color.yellow;
+	private Color boostcol = Color.yellow;
 	
 	void Start () {
 		col = guiTexture.color;
@@ -74,15 +74,15 @@ public class Turbo : MonoBehaviour {
 			
 			playertit.gameObject.GetComponent<PlayerControl>().currentboost += -1f;  //to stop
 			
-			turbolevel ++; //iterate
+			boostframes ++; //iterate
 			
 			// A boost drains 1 power per frame and ends after 300 frames. That uses 300 power, the
 			// same minimum needed to start one.
-			if (turbolevel == 300) //boost lasts 300 frames
+			if (boostframes == 300) //boost lasts 300 frames
 				
 		{
 				
-				turbolevel = 0; //reset
+				boostframes = 0; //reset
 				
 				boostdown ();
 				
@@ -149,7 +149,7 @@ public class Turbo : MonoBehaviour {
 		activeboost = true;
 		
 		
-		guiTexture.color = coltwo;
+		guiTexture.color = boostcol;
 		
 		playertit.GetComponent<PlayerControl>().PlayerMove();
 		
